@@ -13,6 +13,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         View = 1,
         ErrorType = -1,
         Admin = 9,
+        System = 10,
     }
     public enum Sex { 男=1, 女=0 };
 
