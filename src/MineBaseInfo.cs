@@ -568,7 +568,6 @@ namespace IXVOTEC.OIMS.MetadataLib
             try
             {
                 int intCanEdit = (UserType == EnumUseType.Admin) || (UserType == EnumUseType.System) ? 1 : 0;
-                m_Pwd = MSRPCrypto.EnCrypt(m_Pwd);
                 string strSql = "UPDATE " + ZipClassName.GetLayerFullName(EnumLayerName.用户表) + " SET UserType=@UserType,GroupID=@GroupID,EmployeeCode=@EmployeeCode" + 
                                 ",Name=@Name,Password=@Password,EMail=@EMail,Telephone=@Telephone,IsUse=@IsUse,DeptCode=@DeptCode" + 
                                  ",RegistDate=@RegistDate,CanEdit=@CanEdit WHERE LoginID=@LoginID";
@@ -581,7 +580,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.Parameters.AddWithValue("@GroupID", this.m_UserGroupID ?? "");
                     Cmd.Parameters.AddWithValue("@EmployeeCode", this.m_EmployeeCode ?? "");
                     Cmd.Parameters.AddWithValue("@Name", this.m_Name ?? "");
-                    Cmd.Parameters.AddWithValue("@Password", this.m_Pwd ?? "");
+                    Cmd.Parameters.AddWithValue("@Password", MSRPCrypto.EnCrypt(this.m_Pwd));
                     Cmd.Parameters.AddWithValue("@EMail", this.m_Email ?? "");
                     Cmd.Parameters.AddWithValue("@Telephone", this.m_Mobilephone ?? "");
                     Cmd.Parameters.AddWithValue("@IsUse", this.m_IsUsed);
@@ -676,8 +675,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                 SqlConnection PGDBConn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
                 SqlCommand Cmd = PGDBConn.CreateCommand();
                 DateTime serverTime = OIMSAPI.FunGetServerCurrentDate();
+                this.m_RegistDate = serverTime;
                 if (this.m_Pwd == "") this.m_Pwd = m_LoginName;
-                this.m_Pwd = MSRPCrypto.EnCrypt(this.m_Pwd);
                 string strSql = "INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.用户表) + " (LoginID,LoginName,UserType,GroupID,EmployeeCode,Name,Password,EMail,Telephone,IsUse,DeptCode,RegistDate,CanEdit)VALUES(" +
                     "@LoginID,@LoginName,@UserType,@GroupID,@EmployeeCode,@Name,@Password," +
                     "@EMail,@Telephone,@IsUse,@DeptCode,@RegistDate,@CanEdit)";
@@ -690,7 +689,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.Parameters.AddWithValue("@GroupID", this.m_UserGroupID ?? "");
                     Cmd.Parameters.AddWithValue("@EmployeeCode", this.m_EmployeeCode ?? "");
                     Cmd.Parameters.AddWithValue("@Name", this.m_Name ?? "");
-                    Cmd.Parameters.AddWithValue("@Password", this.m_Pwd ?? "");
+                    Cmd.Parameters.AddWithValue("@Password", MSRPCrypto.EnCrypt(this.m_Pwd));
                     Cmd.Parameters.AddWithValue("@EMail", this.m_Email ?? "");
                     Cmd.Parameters.AddWithValue("@Telephone", this.m_Mobilephone ?? "");
                     Cmd.Parameters.AddWithValue("@IsUse", this.m_IsUsed);
@@ -770,6 +769,10 @@ namespace IXVOTEC.OIMS.MetadataLib
             try
             {
                 SortedList<string, UserBaseInfo> strUserLoginIDCol = new SortedList<string, UserBaseInfo>(0);
+                foreach (string strLoginID in FunGetAllUserLoginIDCol())
+                {
+                    strUserLoginIDCol.Add(strLoginID, new UserBaseInfo(strLoginID));
+                }
                 return strUserLoginIDCol;
             }
             catch
