@@ -461,9 +461,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 SortedList<String,UserGroupBase> _Groupcol=new SortedList<string,UserGroupBase>(0);
                 using (_conn)
                 {
-                    // Group IDs are read from the member table, not the group table, so groups
-                    // with no members are not listed and an ID shared by several members repeats.
-                    _cmd.CommandText = "SELECT GroupID FROM "+ZipClassName.GetLayerFullName(EnumLayerName.SUserMemebers);
+                    _cmd.CommandText = "SELECT GroupID FROM "+ZipClassName.GetLayerFullName(EnumLayerName.UserGroups);
                     _conn.Open();
                     _reader = _cmd.ExecuteReader();
                     while (_reader.Read())
@@ -478,8 +476,6 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     String _strGroup= _groupIDList[i];
                     UserGroupBase _Group = new UserGroupBase(_strGroup);
-                    // SortedList.Add throws on a duplicate key; with repeated member rows that
-                    // throw lands in the catch and the whole result becomes empty.
                     _Groupcol.Add(_strGroup, _Group);
                 }
                 return _Groupcol;
