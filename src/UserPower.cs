@@ -436,8 +436,20 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                // Always returns an empty list; no query is made.
                 List<string> listEmpCode = new List<string>(0);
+                SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
+                SqlCommand cmd = conn.CreateCommand();
+                using (conn)
+                {
+                    cmd.CommandText = "SELECT EmployeeCode FROM " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_EmployeeCode);
+                    conn.Open();
+                    SqlDataReader dr = cmd.ExecuteReader();
+                    while (dr.Read())
+                    {
+                        listEmpCode.Add(dr["EmployeeCode"].ToString());
+                    }
+                    conn.Close();
+                }
                 return listEmpCode;
             }
             catch
@@ -453,8 +465,11 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                // Always returns an empty collection; no query is made.
                 SortedList<string, EmployeeBaseInfo> listEmp = new SortedList<string, EmployeeBaseInfo>(0);
+                foreach (string strCode in FunGetAllEmployeeCode())
+                {
+                    listEmp.Add(strCode, new EmployeeBaseInfo(strCode));
+                }
                 return listEmp;
             }
             catch
@@ -576,8 +591,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public DateTime RegisterDate
         {
-            // The setter is empty, so the date can only come from the field's default.
-            set { }
+            set { m_RegisterDate = value; }
             get { return m_RegisterDate; }
         }
         /// <summary>
@@ -645,14 +659,15 @@ namespace IXVOTEC.OIMS.MetadataLib
                 SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
                 SqlCommand cmd = conn.CreateCommand();
                 // Type and public flag are written as integers built into the text; the other
-                // values go in as parameters. LayerCustomName is not among the inserted columns.
-                string strCmd = ("INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + ((int)(m_PowType)) + ",@MenuID,@CmdID," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)");
+                // values go in as parameters.
+                string strCmd = ("INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerCustomName,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + ((int)(m_PowType)) + ",@MenuID,@CmdID,@LayerCustomName," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)");
                 using (conn)
                 {
                     cmd.CommandText = strCmd;
                     cmd.Parameters.AddWithValue("@GroupID", m_GroupID ?? "");
                     cmd.Parameters.AddWithValue("@MenuID", m_MenuID ?? "");
                     cmd.Parameters.AddWithValue("@CmdID", m_CmdID ?? "");
+                    cmd.Parameters.AddWithValue("@LayerCustomName", m_LayerCustomName ?? "");
                     cmd.Parameters.AddWithValue("@RegisterID", m_RegisterID ?? "");
                     // The date goes in as text formatted under the current culture, so the server
                     // must be able to parse that format.
@@ -1059,8 +1074,6 @@ namespace IXVOTEC.OIMS.MetadataLib
                     // These setters only take effect while m_IsCreateNew is true, which a freshly
                     // constructed item always is.
                     upItem.PowerGroupID = GroupID;
-                    // RegisterDate's setter discards the value, so the item keeps the default
-                    // 1900-01-01 whatever the row holds.
                     upItem.RegisterDate = Convert.ToDateTime(dr["RegisterDate"].ToString());
                     upItem.Remark = dr["Remark"].ToString();
                     // The key comes from FunGetPowerKey, so for menu and toolbar powers two rows
