@@ -364,25 +364,34 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>
         public static SortedList<int, string> GetWorkClassNameList(EnumWorkFaceType CurFaceType)
         {
+            string strSqlText = "";
+            if (CurFaceType == EnumWorkFaceType.ExcavatedWorkFace)
+            {
+                string strWorkClass = ZipClassName.GetLayerFullName(EnumLayerName.CoalWorkClassName);
+                //确定具体的工程
+                strSqlText = "SELECT DISTINCT CoalClassID,CoalClassName FROM " + strWorkClass;
+            }
+            else
+            {
+                string strWorkClass = ZipClassName.GetLayerFullName(EnumLayerName.DugWorkClassName);
+                //确定具体的工程
+                strSqlText = "SELECT DISTINCT DugClassID,DugClassName FROM " + strWorkClass;
+            }
+            return FunGetIDNameList(strSqlText);
+        }
+
+        /// <summary>
+        /// 读取 ID、名称两列
+        /// </summary>
+        /// <param name="strSqlText"></param>
+        /// <returns></returns>
+        private static SortedList<int, string> FunGetIDNameList(string strSqlText)
+        {
             SortedList<int, string> retList = new SortedList<int, string>();
             try
             {
                 using (SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
                 {
-                    string strSqlText = "";
-                    if (CurFaceType == EnumWorkFaceType.ExcavatedWorkFace)
-                    {
-                        string strWorkClass = ZipClassName.GetLayerFullName(EnumLayerName.CoalWorkClassName);
-                        //确定具体的工程
-                        strSqlText = "SELECT DISTINCT CoalClassID,CoalClassName FROM " + strWorkClass;
-                    }
-                    else
-                    {
-                        string strWorkClass = ZipClassName.GetLayerFullName(EnumLayerName.DugWorkClassName);
-                        //确定具体的工程
-                        strSqlText = "SELECT DISTINCT DugClassID,DugClassName FROM " + strWorkClass;
-                    }
-
                     SqlCommand SqlCmd = new SqlCommand(strSqlText, conn);
                     conn.Open();
                     SqlDataReader SqlDR = SqlCmd.ExecuteReader();                    
@@ -409,8 +418,11 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>
         public static SortedList<int, string> GetWorkTeamIDNameList(EnumWorkFaceType CurFaceType)
         {
-            SortedList<int, string> retList = new SortedList<int, string>();
-            return retList;
+            if (CurFaceType == EnumWorkFaceType.ExcavatedWorkFace)
+            {
+                return FunGetIDNameList("SELECT DISTINCT CoalTeamID,CoalTeamName FROM " + ZipClassName.GetLayerFullName(EnumLayerName.CoalWorkTeamName));
+            }
+            return FunGetIDNameList("SELECT DISTINCT DugTeamID,DugTeamName FROM " + ZipClassName.GetLayerFullName(EnumLayerName.DugWorkTeamName));
         }
 
         /// <summary>
