@@ -123,8 +123,9 @@ sealed class Session(TcpClient client)
                 Send(answer.ToArray());
             }
         }
-        catch (Exception e) when (e is IOException or InvalidDataException or SocketException)
+        catch (Exception)
         {
+            // a broken or unreadable stream ends this connection, not the server
         }
         finally
         {

@@ -28,13 +28,13 @@ sealed record Column(string Name, SqlType Type, bool Long)
             "datetime" => SqlType.DateTime,
             "float" => SqlType.Float,
             _ when name.Equals("GetDate()", StringComparison.OrdinalIgnoreCase) => SqlType.DateTime,
-            "integer" or "real" or "text" or "blob" => values.FirstOrDefault() switch
+            _ when declared.Contains("char") => SqlType.NVarChar,
+            _ => values.FirstOrDefault() switch
             {
                 long => values.All(v => v is long l && l >= int.MinValue && l <= int.MaxValue) ? SqlType.Int : SqlType.BigInt,
                 double => SqlType.Float,
                 _ => SqlType.NVarChar,
             },
-            _ => SqlType.NVarChar,
         };
         bool isLong = type == SqlType.NVarChar && values.Any(v => Convert.ToString(v, CultureInfo.InvariantCulture)!.Length > 4000);
         return new Column(name, type, isLong);
