@@ -9,6 +9,7 @@ using System.Drawing;
 using IXVOTEC.MSRP.SystemConfig;
 using IXVOTEC.MSRP.ZipName;
 using System.Collections;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace IXVOTEC.OIMS.MetadataLib
@@ -88,9 +89,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                 b = 0;
                 if (X2 == X1)
                 {
-                    k = 1;
-                    b = 0;
-                    return true;
+                    //竖直线无法表示为 y=kx+b
+                    return false;
                 }
                 k = (Y2 - Y1) / (X2 - X1);
                 b = Y2 - k * X2;
@@ -214,11 +214,13 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     File.Delete(strFillName);
                 }
-                FileStream pFileStream = File.Create(strFillName);
-                BinaryWriter pBinaryWriter = new BinaryWriter(pFileStream);
-                pBinaryWriter.Write(FileBytes);
-                pBinaryWriter.Close();
-                pFileStream.Close();
+                using (FileStream pFileStream = File.Create(strFillName))
+                {
+                    BinaryWriter pBinaryWriter = new BinaryWriter(pFileStream);
+                    pBinaryWriter.Write(FileBytes);
+                    pBinaryWriter.Close();
+                    pFileStream.Close();
+                }
                 return true;
             }
             catch
@@ -261,6 +263,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 object ObjInstance;
                 MemoryStream memInstance = new MemoryStream(ObjBytes);
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new AllowedTypeBinder();
                 ObjInstance = bf.Deserialize(memInstance);
                 return ObjInstance;
             }
@@ -268,6 +271,36 @@ namespace IXVOTEC.OIMS.MetadataLib
             {
                 MessageBox.Show(ex.Message);
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// 反序列化时只认可的类型：基本类型、object、字符串、日期、其数组与泛型集合，以及本系统（IXVOTEC）程序集的类型
+        /// </summary>
+        private sealed class AllowedTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type pType = Type.GetType(typeName + ", " + assemblyName, false);
+                if (pType == null || !IsAllowedType(pType))
+                {
+                    throw new SerializationException("不允许反序列化的类型:" + typeName);
+                }
+                return pType;
+            }
+
+            private static bool IsAllowedType(Type pType)
+            {
+                if (pType.IsArray)
+                {
+                    return IsAllowedType(pType.GetElementType());
+                }
+                if (pType.IsGenericType)
+                {
+                    return pType.Namespace == "System.Collections.Generic" && Array.TrueForAll(pType.GetGenericArguments(), IsAllowedType);
+                }
+                return pType.IsPrimitive || pType.IsEnum || pType == typeof(object) || pType == typeof(string) || pType == typeof(decimal) || pType == typeof(DateTime)
+                    || pType == typeof(TimeSpan) || pType == typeof(Guid) || pType.Assembly.GetName().Name.StartsWith("IXVOTEC.");
             }
         }
 
@@ -405,9 +438,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     return retList;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return retList;
+                throw new Exception("获取ID、名称列表出错:" + ex.Message, ex);
             }
         }
 
@@ -451,9 +484,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     return false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return false;
+                throw new Exception("检查编号是否存在出错:" + ex.Message, ex);
             }
         }
 
@@ -473,16 +506,16 @@ namespace IXVOTEC.OIMS.MetadataLib
                     conn.Open();
                     SqlCommand SqlCmd = new SqlCommand(strSql, conn);
                     SqlDataReader SqlDR = SqlCmd.ExecuteReader();
-                    if (SqlDR.Read())
+                    if (SqlDR.Read() && !SqlDR.IsDBNull(0))
                     {
                         return Convert.ToInt32(SqlDR[0]);
                     }
                     return 0;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return 0;
+                throw new Exception("获取最大编号出错:" + ex.Message, ex);
             }
         }
 

@@ -163,9 +163,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     return retList;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return retList;
+                throw new Exception("获取子系统列表出错:" + ex.Message, ex);
             }
         }
 

@@ -45,10 +45,10 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
         }
 
         [Fact]
-        public void UnknownFieldNeitherExistsNorNumbers()
+        public void UnknownFieldIsAnError()
         {
-            Assert.False(OIMSAPI.CheckRecordExists(EnumLayerName.UserGroups, "NoSuch]Field", 1));
-            Assert.Equal(0, OIMSAPI.GetMaxRecordID(EnumLayerName.UserGroups, "NoSuch]Field"));
+            Assert.Throws<Exception>(() => OIMSAPI.CheckRecordExists(EnumLayerName.UserGroups, "NoSuch]Field", 1));
+            Assert.Throws<Exception>(() => OIMSAPI.GetMaxRecordID(EnumLayerName.UserGroups, "NoSuch]Field"));
         }
 
         [Fact]

@@ -35,11 +35,11 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
         }
 
         [Fact]
-        public void LineThroughVerticalPointsIsKOneBZero()
+        public void LineThroughVerticalPointsFails()
         {
             double k, b;
-            Assert.True(OIMSAPI.GetParaByTwoPnt(4, 1, 4, 9, out k, out b));
-            Assert.Equal(1, k);
+            Assert.False(OIMSAPI.GetParaByTwoPnt(4, 1, 4, 9, out k, out b));
+            Assert.Equal(0, k);
             Assert.Equal(0, b);
         }
 
