@@ -1,3 +1,4 @@
+using System;
 using System.Data.SqlClient;
 
 using IXVOTEC.MSRP.SystemConfig;
@@ -79,9 +80,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <param name="strCoalSeamCode">煤层编码</param>
         public CoalSeamBaseInfo(string strCoalSeamCode)
         {
-            // Unlike the department constructors, this one has no try/catch. FunGetBaseInfo
-            // catches its own errors, so an unknown code still produces an object with empty
-            // fields.
+            // FunGetBaseInfo throws when loading fails; an unknown code still produces an object
+            // with empty fields.
             m_CoalSeamCode = strCoalSeamCode;
             FunGetBaseInfo(m_CoalSeamCode);
         }
@@ -105,8 +105,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <param name="strCoalSeamCode"></param>
         protected virtual void FunGetBaseInfo(string strCoalSeamCode)
         {
-            // All errors are swallowed and the fields keep their empty defaults. When several rows
-            // match, the last one read wins.
+            // Errors are thrown to the caller. When no row matches the fields keep their empty
+            // defaults; when several rows match, the last one read wins.
             try
             {
                 SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -132,8 +132,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("煤层对象在读取过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -141,8 +142,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         protected virtual void ModifyThisObj()
         {
-            // Errors are swallowed. Updating a code that has no row changes nothing and does not
-            // report it.
+            // Errors are thrown to the caller. Updating a code that has no row changes nothing and
+            // does not report it.
             try
             {
                 SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -163,8 +164,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("煤层对象在修改过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -197,8 +199,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("煤层对象在创建过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -207,7 +210,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>	
         public bool FunIsKeyExist()
         {
-            // A failure reports true, which makes SaveObj skip the insert rather than attempt it.
+            // A failure is thrown to the caller, so SaveObj neither inserts nor passes silently.
             try
             {
                 SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -237,7 +240,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
-                return true;
+                throw;
             }
         }
         #region IOMISDbDataObj 成员
@@ -247,16 +250,16 @@ namespace IXVOTEC.OIMS.MetadataLib
             try
             {
                 // Existing objects are updated directly. New objects are inserted only if the key
-                // is absent.
+                // is absent. Failures reach the caller.
                 if (m_isCreateNew==false)
                 {
                     ModifyThisObj();
                 }
                 else
                 {
-                    // If the key already exists or the check fails, nothing is written and
-                    // m_isCreateNew stays true, so the next save runs the check again instead of
-                    // updating the row.
+                    // If the key already exists, nothing is written and m_isCreateNew stays true, so
+                    // the next save runs the check again instead of updating the row. If the check
+                    // or the insert fails, the flag stays true too.
                     if (FunIsKeyExist() == false)
                     {
                         CreateNewObj();
@@ -266,11 +269,12 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
 
         /// <summary>
-        /// Failures are swallowed, so the caller cannot tell whether the row was removed.
+        /// Failures are thrown to the caller.
         /// </summary>
         public void DeleteObj()
         {
@@ -292,8 +296,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("煤层对象在删除过程中出错:" + e.Message, e);
             }
         }
         #endregion

@@ -163,8 +163,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                // The code is stored before loading, so even if loading fails the object still has
-                // its key and the remaining fields stay empty or zero.
+                // The code is stored before loading; a failed load is thrown to the caller.
                 m_DepartmentCode = strDepartCode;
                 m_isCreateNew = IsCreate;
                 // A new object skips the database entirely. Its child set stays empty until a
@@ -180,6 +179,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
@@ -190,7 +190,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             // Always loads from the database with m_isCreateNew left false, so SaveObj on this
             // object updates the row and never inserts it. An unknown code yields an object with
-            // empty fields rather than an error.
+            // empty fields rather than an error; a failed load is thrown to the caller.
             try
             {
                 m_DepartmentCode = strDepartCode;
@@ -199,6 +199,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
 
@@ -208,9 +209,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <param name="strDepartmentCode"></param>
         private void FunGetDepartmentBaseInfo(string strDepartmentCode)
         {
-            // Any failure, including a missing column or a null MemberNum that breaks the int
-            // cast, is swallowed. Fields read before the failure keep their new values and the
-            // rest keep their old ones.
+            // Any failure, such as a missing column or a lost connection, is thrown to the caller.
+            // A null MemberNum is read as 0.
             try
             {
                 SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -238,17 +238,16 @@ namespace IXVOTEC.OIMS.MetadataLib
                         
                         m_EMail = sr["EMail"].ToString();
                         m_Leader = sr["Leader"].ToString();
-                        // This is a direct unboxing cast, so the column must hold a SQL int. A
-                        // DBNull or a different numeric type throws, and the surrounding catch
-                        // swallows it.
-                        m_MemberNum = (int)sr["MemberNum"];
+                        // This is a direct unboxing cast, so the column must hold a SQL int or NULL.
+                        m_MemberNum = sr["MemberNum"] == DBNull.Value ? 0 : (int)sr["MemberNum"];
                         m_OfficeTel = sr["OfficeTel"].ToString();
                     }
                     Conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("部门对象在读取过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -258,8 +257,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>
         protected SortedList<string, DepartmentInfo> FunGetChildDepartment(string strParentDepartmentCode)
         {
-            // Returns an empty list on any failure, so "no children" and "query failed" cannot be
-            // told apart.
+            // Any failure is thrown to the caller, so "no children" and "query failed" can be told
+            // apart.
             try
             {
                 SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -298,15 +297,15 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     string strCode = ListDepartmentCode[i];
                     DepartmentInfo tmpDepartmentInfo = new DepartmentInfo(strCode);
-                    // SortedList.Add throws on a duplicate key. That exception drops into the
-                    // catch below and the whole child set becomes empty.
+                    // SortedList.Add throws on a duplicate key. That exception is thrown on to the
+                    // caller.
                     ListDepartInfos.Add(strCode, tmpDepartmentInfo);
                 }
                 return ListDepartInfos;
             }
-            catch
+            catch (Exception e)
             {
-                return new SortedList<string, DepartmentInfo>(0);
+                throw new Exception("获取子部门出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -396,8 +395,8 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void SaveObj()
         {
-            // FunCreate and FunModify throw wrapped exceptions, but this catch discards them.
-            // SaveObj gives no sign of failure to its caller.
+            // FunCreate and FunModify throw wrapped exceptions, and this catch passes them on to
+            // the caller.
             try
             {
                 if (m_isCreateNew)
@@ -414,6 +413,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
@@ -606,9 +606,9 @@ namespace IXVOTEC.OIMS.MetadataLib
             SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
             SqlCommand Comm = Conn.CreateCommand();
 
-            string strSqlClause = "SELECT Count(*) AS A FROM "
+            string strSqlClause = "SELECT MAX(DeptCode) AS A FROM "
                     + ZipClassName.GetLayerFullName(EnumLayerName.DepartmentInfo)
-                    + " WHERE DeptCode LIKE @ParentCode + '__'";
+                    + " WHERE DeptCode LIKE @ParentCode + '[0-9][0-9]'";
             Comm.Parameters.AddWithValue("@ParentCode", strParentDeptCode ?? "");
 
             int CountI = 0;
@@ -618,14 +618,14 @@ namespace IXVOTEC.OIMS.MetadataLib
             {
                 Comm.CommandText = strSqlClause;
                 Conn.Open();
-                CountI = (int)Comm.ExecuteScalar();
+                object oMaxCode = Comm.ExecuteScalar();
+                CountI = (oMaxCode == null || oMaxCode == DBNull.Value) ? 0 : Convert.ToInt32(oMaxCode.ToString().Substring(oMaxCode.ToString().Length - 2)) + 1;
                 Conn.Close();
             }
-            // The next code is the count of existing children, zero-padded to two digits. For
-            // example, three children 00, 01 and 02 under "01" produce "0103". This assumes child
-            // numbers are contiguous from 00; after a deletion the count can equal an existing
-            // suffix. A count of 100 or more gives three digits, which no longer matches the '__'
-            // child pattern.
+            // The next code is one past the highest two-digit child number, zero-padded to two
+            // digits. For example, children 00 and 02 under "01" produce "0103", and no children
+            // produce "0100". A number of 100 or more gives three digits, which no longer matches
+            // the child pattern.
             strNewCode = strParentDeptCode + CountI.ToString("00");
             return strNewCode;
         }

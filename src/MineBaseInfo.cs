@@ -144,7 +144,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
-                return true;
+                throw;
             }
         }
         /// <summary>
@@ -169,6 +169,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
         #endregion
@@ -207,9 +208,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                 }
 
             }
-            catch
+            catch (Exception e)
             {
-
+                throw new Exception("矿井对象在读取过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -226,7 +227,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     Cmd.CommandText = strSql;
                     Cmd.Parameters.AddWithValue("@MineName", this.m_MineName ?? "");
-                    Cmd.Parameters.AddWithValue("@GroupCode", ZipClassName.GroupCode ?? "");
+                    Cmd.Parameters.AddWithValue("@GroupCode", this.m_GroupCode ?? "");
                     Cmd.Parameters.AddWithValue("@Address", this.m_Address ?? "");
                     Cmd.Parameters.AddWithValue("@Juridicaler", this.m_Juridicaler ?? "");
                     Cmd.Parameters.AddWithValue("@Linkman", this.m_Linkman ?? "");
@@ -239,8 +240,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("矿井对象在修改过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -267,14 +269,15 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.Parameters.AddWithValue("@PostCode", this.m_PostCode ?? "");
                     Cmd.Parameters.AddWithValue("@Remark", this.m_Remark ?? "");
                     Cmd.Parameters.AddWithValue("@RegisterID", this.m_RegisterID ?? "");
-                    Cmd.Parameters.AddWithValue("@RegisterDate", this.m_RegisterDate.ToString());
+                    Cmd.Parameters.AddWithValue("@RegisterDate", this.m_RegisterDate);
                     PGDBConn.Open();
                     Cmd.ExecuteNonQuery();
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("矿井对象在创建过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -296,8 +299,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("矿井对象在删除过程中出错:" + e.Message, e);
             }
         }
 
@@ -568,7 +572,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             try
             {
                 int intCanEdit = (UserType == EnumUseType.Admin) || (UserType == EnumUseType.System) ? 1 : 0;
-                string strSql = "UPDATE " + ZipClassName.GetLayerFullName(EnumLayerName.用户表) + " SET UserType=@UserType,GroupID=@GroupID,EmployeeCode=@EmployeeCode" + 
+                string strSql = "UPDATE " + ZipClassName.GetLayerFullName(EnumLayerName.用户表) + " SET LoginName=@LoginName,UserType=@UserType,GroupID=@GroupID,EmployeeCode=@EmployeeCode" + 
                                 ",Name=@Name,Password=@Password,EMail=@EMail,Telephone=@Telephone,IsUse=@IsUse,DeptCode=@DeptCode" + 
                                  ",RegistDate=@RegistDate,CanEdit=@CanEdit WHERE LoginID=@LoginID";
                 SqlConnection PGDBConn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
@@ -576,6 +580,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 using (PGDBConn)
                 {
                     Cmd.CommandText = strSql;
+                    Cmd.Parameters.AddWithValue("@LoginName", this.m_LoginName ?? "");
                     Cmd.Parameters.AddWithValue("@UserType", Convert.ToInt16(m_UserType));
                     Cmd.Parameters.AddWithValue("@GroupID", this.m_UserGroupID ?? "");
                     Cmd.Parameters.AddWithValue("@EmployeeCode", this.m_EmployeeCode ?? "");
@@ -585,7 +590,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.Parameters.AddWithValue("@Telephone", this.m_Mobilephone ?? "");
                     Cmd.Parameters.AddWithValue("@IsUse", this.m_IsUsed);
                     Cmd.Parameters.AddWithValue("@DeptCode", this.m_DeptCode ?? "");
-                    Cmd.Parameters.AddWithValue("@RegistDate", this.m_RegistDate.ToString());
+                    Cmd.Parameters.AddWithValue("@RegistDate", this.m_RegistDate);
                     Cmd.Parameters.AddWithValue("@CanEdit", intCanEdit);
                     Cmd.Parameters.AddWithValue("@LoginID", m_LoginID ?? "");
                     PGDBConn.Open();
@@ -593,8 +598,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("用户对象在修改过程中出错:" + e.Message, e);
             }
         }
 
@@ -627,6 +633,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
 
@@ -694,15 +701,16 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.Parameters.AddWithValue("@Telephone", this.m_Mobilephone ?? "");
                     Cmd.Parameters.AddWithValue("@IsUse", this.m_IsUsed);
                     Cmd.Parameters.AddWithValue("@DeptCode", this.m_DeptCode ?? "");
-                    Cmd.Parameters.AddWithValue("@RegistDate", serverTime.ToString());
+                    Cmd.Parameters.AddWithValue("@RegistDate", serverTime);
                     Cmd.Parameters.AddWithValue("@CanEdit", intCanEdit);
                     PGDBConn.Open();
                     Cmd.ExecuteNonQuery();
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("用户对象在创建过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -724,8 +732,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     PGDBConn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("用户对象在删除过程中出错:" + e.Message, e);
             }
         }
 

@@ -81,6 +81,9 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pUser.SaveObj();
             Assert.Equal(new[] { pUser.LoginID }, pTop.ChildDeptmentCol["7701"].FunGetDepartmentUser());
             Assert.Empty(pTop.FunGetDepartmentUser());
+
+            pTop.ChildDeptmentCol["7700"].DeleteObj();
+            Assert.Equal("7702", DepartmentInfo.FunCreateNewDepartmentCodeByParent("77"));
         }
 
         [Fact]
@@ -105,8 +108,16 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
         public void CreatingAnExistingDepartmentCodeFailsAndKeepsTheFirst()
         {
             NewDepartment("0188", "第一");
-            NewDepartment("0188", "第二");
+            Assert.Throws<Exception>(() => NewDepartment("0188", "第二"));
             Assert.Equal("第一", new DepartmentInfo("0188").DeptName);
+        }
+
+        [Fact]
+        public void RowsWithNullColumnsLoadWhole()
+        {
+            Db.Scalar("INSERT INTO " + Db.Table(EnumLayerName.DepartmentInfo) + " (DeptCode,DeptName,OfficeTel) VALUES ('0187','掘进科','5550106')");
+            DepartmentInfo pDept = new DepartmentInfo("0187");
+            Assert.Equal(new object[] { "掘进科", "5550106", 0 }, new object[] { pDept.DeptName, pDept.OfficeTelphoneNum, pDept.DeptMemberNum });
         }
 
         [Fact]
@@ -142,8 +153,10 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
                 new[] { pMine.MineName, pMine.MineGroupCode, pMine.MineAddress, pMine.MineJuridicaler, pMine.MineLinkman, pMine.MineTelephone, pMine.MinePostCode, pMine.MineRemark, pMine.MineRegisterID });
             Assert.InRange(pMine.MineRegisterDate, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
             pMine.MineName = "一号井";
+            pMine.MineGroupCode = "02";
             pMine.SaveObj();
             Assert.Equal("一号井", new MineBaseInfo("K01", false).MineName);
+            Assert.Equal("02", new MineBaseInfo("K01").MineGroupCode);
             pMine.DeleteObj();
             Assert.Equal("", new MineBaseInfo("K01").MineName);
         }
@@ -178,9 +191,11 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             Assert.InRange(pLoaded.RegistDate, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
 
             pUser.Name = "张三丰";
+            pUser.LoginName = "zhangsanfeng";
             pUser.SaveObj();
             pLoaded = new UserBaseInfo(strID);
             Assert.Equal("张三丰", pLoaded.Name);
+            Assert.Equal("zhangsanfeng", pLoaded.LoginName);
             Assert.Equal("密码pw1", pLoaded.Password);
             Assert.InRange(pLoaded.RegistDate, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
 
