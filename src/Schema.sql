@@ -52,7 +52,9 @@ CREATE TABLE UserGroups (
     GroupName nvarchar(100) NULL,
     GroupAdmin nvarchar(50) NULL,
     RegistDate datetime NULL,
-    Description nvarchar(200) NULL
+    Description nvarchar(200) NULL,
+    IsUse bit NULL,
+    Remark nvarchar(200) NULL
 );
 CREATE TABLE SUserMemebers (
     GroupID int NOT NULL,

@@ -168,8 +168,7 @@ namespace IXVOTEC.OIMS.MetadataLib
          */
         public UserGroupBase(string strGroupID, bool IsCreate)
         {
-            // Failures while loading are swallowed, so a group that cannot be read is left with
-            // empty defaults rather than throwing.
+            // Failures while loading are thrown to the caller.
             try
             {
 
@@ -182,7 +181,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -249,16 +248,19 @@ namespace IXVOTEC.OIMS.MetadataLib
                     {
                         m_GroupName = _reader["GroupName"].ToString();
                         m_GroupAdminID = _reader["GroupAdmin"].ToString();
-                        // A direct cast, so a NULL RegistDate throws and is then swallowed by the
-                        // catch below, leaving the remaining fields unread.
-                        m_RegisterDate =(DateTime)_reader["RegistDate"];
+                        // A NULL RegistDate keeps the default date.
+                        if (_reader["RegistDate"] != DBNull.Value)
+                            m_RegisterDate =(DateTime)_reader["RegistDate"];
                         m_Description = _reader["Description"].ToString();
+                        m_IsUse = _reader["IsUse"] != DBNull.Value && Convert.ToBoolean(_reader["IsUse"]);
+                        m_Remark = _reader["Remark"].ToString();
                     }
                     _conn.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception ee)
             {
+                throw new Exception("用户组对象在读取过程中出错:" + ee.Message, ee);
             }
         }
         /*
@@ -316,8 +318,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     _conn.Open();
                     _strSQL = _strSQL + "INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.UserGroups)
-                        + " (GroupID,GroupName,GroupAdmin,RegistDate,Description)"
-                        + "VALUES(@GroupID,@GroupName,@GroupAdmin,@RegistDate,@Description)";
+                        + " (GroupID,GroupName,GroupAdmin,RegistDate,Description,IsUse,Remark)"
+                        + "VALUES(@GroupID,@GroupName,@GroupAdmin,@RegistDate,@Description,@IsUse,@Remark)";
                     _cmd.CommandText = _strSQL;
                     _cmd.Parameters.AddWithValue("@GroupID", m_GroupID ?? "");
                     _cmd.Parameters.AddWithValue("@GroupName", m_GroupName ?? "");
@@ -326,6 +328,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                     // lost.
                     _cmd.Parameters.AddWithValue("@RegistDate", m_RegisterDate.Date.ToString("yyyy-MM-dd"));
                     _cmd.Parameters.AddWithValue("@Description", m_Description ?? "");
+                    _cmd.Parameters.AddWithValue("@IsUse", m_IsUse);
+                    _cmd.Parameters.AddWithValue("@Remark", m_Remark ?? "");
                     _cmd.ExecuteNonQuery();
                     _conn.Close();
                 }
@@ -400,11 +404,14 @@ namespace IXVOTEC.OIMS.MetadataLib
                     _strSQL = _strSQL + " SET GroupName=@GroupName"
                         + ",GroupAdmin=@GroupAdmin"
                         + ",Description=@Description"
+                        + ",IsUse=@IsUse,Remark=@Remark"
                         + " WHERE GroupID=@GroupID";
                     _cmd.CommandText = _strSQL;
                     _cmd.Parameters.AddWithValue("@GroupName", m_GroupName ?? "");
                     _cmd.Parameters.AddWithValue("@GroupAdmin", m_GroupAdminID ?? "");
                     _cmd.Parameters.AddWithValue("@Description", m_Description ?? "");
+                    _cmd.Parameters.AddWithValue("@IsUse", m_IsUse);
+                    _cmd.Parameters.AddWithValue("@Remark", m_Remark ?? "");
                     _cmd.Parameters.AddWithValue("@GroupID", m_GroupID ?? "");
                     _cmd.ExecuteNonQuery();
                     _conn.Close();
@@ -443,7 +450,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
-
+                throw;
             }
         }
         /// <summary>

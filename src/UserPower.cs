@@ -276,13 +276,14 @@ namespace IXVOTEC.OIMS.MetadataLib
                 else
                 {
                     CreateNewObj();
-                    // The flag flips even if the insert failed, because CreateNewObj swallows its
-                    // own errors, so later saves will try an UPDATE.
+                    // The flag flips only after a successful insert; a failure is thrown to the
+                    // caller and the next save tries the insert again.
                     m_IsCreateNew = false;
                 }
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
@@ -305,8 +306,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     conn.Close();
                 }
             }
-            catch
-            { 
+            catch (Exception e)
+            {
+                throw new Exception("员工对象在删除过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -335,10 +337,11 @@ namespace IXVOTEC.OIMS.MetadataLib
                         m_Title = dr["Title"].ToString();
                         m_DeptCode = dr["DeptCode"].ToString();
                         m_OrderInDept = Convert.ToInt32(dr["OrderInDept"]);
-                        // A direct cast throws on a NULL date; the empty catch then leaves the
-                        // fields read so far filled and the rest at their defaults.
-                        m_BirthDay = (DateTime)dr["BirthDay"];
-                        m_BeginWorkDay = (DateTime)dr["BeginWorkDay"];
+                        // A NULL date keeps the default date.
+                        if (dr["BirthDay"] != DBNull.Value)
+                            m_BirthDay = (DateTime)dr["BirthDay"];
+                        if (dr["BeginWorkDay"] != DBNull.Value)
+                            m_BeginWorkDay = (DateTime)dr["BeginWorkDay"];
                         m_Education = Convert.ToInt32(dr["Education"]);
                         m_MobileTel = dr["MobileTel"].ToString();
                         m_HomeTel = dr["HomeTel"].ToString();
@@ -347,8 +350,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     conn.Close();
                 }
             }
-            catch
-            { 
+            catch (Exception e)
+            {
+                throw new Exception("员工对象在读取过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -371,15 +375,13 @@ namespace IXVOTEC.OIMS.MetadataLib
                 {
                     cmd.CommandText = strCommand;
                     cmd.Parameters.AddWithValue("@Name", m_Name ?? "");
-                    // ToString on null Title or MobileTel throws; the catch then skips the update
-                    // silently.
-                    cmd.Parameters.AddWithValue("@Title", m_Title.ToString());
+                    cmd.Parameters.AddWithValue("@Title", m_Title ?? "");
                     cmd.Parameters.AddWithValue("@DeptCode", m_DeptCode ?? "");
                     // Dates are sent as culture-formatted strings and rely on the server
                     // converting them back.
                     cmd.Parameters.AddWithValue("@BirthDay", m_BirthDay.ToString());
                     cmd.Parameters.AddWithValue("@BeginWorkDay", m_BeginWorkDay.ToString());
-                    cmd.Parameters.AddWithValue("@MobileTel", m_MobileTel.ToString());
+                    cmd.Parameters.AddWithValue("@MobileTel", m_MobileTel ?? "");
                     cmd.Parameters.AddWithValue("@HomeTel", m_HomeTel ?? "");
                     cmd.Parameters.AddWithValue("@Address", m_ConnTecAddress ?? "");
                     cmd.Parameters.AddWithValue("@EmployeeCode", m_EmployeeCode ?? "");
@@ -388,8 +390,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     conn.Close();
                 }
             }
-            catch
-            { 
+            catch (Exception e)
+            {
+                throw new Exception("员工对象在修改过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -424,8 +427,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     conn.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception("员工对象在创建过程中出错:" + e.Message, e);
             }
         }
         /// <summary>
@@ -599,8 +603,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public string ProPowerKey
         {
-            // The assigned value is ignored; setting this always clears the key to empty.
-            set { m_PowerKey = ""; }
+            set { m_PowerKey = value; }
             get { return m_PowerKey; }
         }
         /// <summary>
@@ -651,8 +654,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 // at once can both pass it.
                 if (FunIsExistPower())
                 {
-                    // This exception is caught by the empty catch below, so a duplicate is skipped
-                    // silently and callers see no error.
+                    // This exception reaches the caller through the catch below.
                     throw (new Exception("该组已经具有此权限"));
                 }
                 DateTime dtCur = OIMSAPI.FunGetServerCurrentDate();
@@ -669,9 +671,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     cmd.Parameters.AddWithValue("@CmdID", m_CmdID ?? "");
                     cmd.Parameters.AddWithValue("@LayerCustomName", m_LayerCustomName ?? "");
                     cmd.Parameters.AddWithValue("@RegisterID", m_RegisterID ?? "");
-                    // The date goes in as text formatted under the current culture, so the server
-                    // must be able to parse that format.
-                    cmd.Parameters.AddWithValue("@RegisterDate", dtCur.ToString());
+                    cmd.Parameters.AddWithValue("@RegisterDate", dtCur);
                     cmd.Parameters.AddWithValue("@Remark", m_Remark ?? "");
                     conn.Open();
                     cmd.ExecuteNonQuery();
@@ -680,6 +680,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>

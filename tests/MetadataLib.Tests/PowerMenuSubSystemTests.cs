@@ -58,10 +58,10 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
         public void PowersAreKeptOnceAndSplitByTypeAndLayerKind()
         {
             Power("28", enuPowerType.MenuPower, "0101", false).FunCreatePower();
-            Power("28", enuPowerType.MenuPower, "0101", false).FunCreatePower();
+            Assert.Equal("该组已经具有此权限", Assert.Throws<Exception>(() => Power("28", enuPowerType.MenuPower, "0101", false).FunCreatePower()).Message);
             Power("28", enuPowerType.LayerPower, "钻孔", true).FunCreatePower();
             Power("28", enuPowerType.LayerPower, "钻孔", false).FunCreatePower();
-            Power("28", enuPowerType.NoPow, "x", false).FunCreatePower();
+            Assert.Throws<Exception>(() => Power("28", enuPowerType.NoPow, "x", false).FunCreatePower());
             Power("29", enuPowerType.ToolBarPower, "cmdPan", false).FunCreatePower();
             Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM " + Db.Table(EnumLayerName.MSRP_SMOC_UserPower) + " WHERE GroupID='28'")));
             GroupPowerManager pManager = new GroupPowerManager("28");

@@ -118,6 +118,11 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             Db.Scalar("INSERT INTO " + Db.Table(EnumLayerName.DepartmentInfo) + " (DeptCode,DeptName,OfficeTel) VALUES ('0187','掘进科','5550106')");
             DepartmentInfo pDept = new DepartmentInfo("0187");
             Assert.Equal(new object[] { "掘进科", "5550106", 0 }, new object[] { pDept.DeptName, pDept.OfficeTelphoneNum, pDept.DeptMemberNum });
+            Db.Scalar("INSERT INTO " + Db.Table(EnumLayerName.MSRP_SMOC_EmployeeCode) + " (EmployeeCode,Sex,Name,OrderInDept,Education,MobileTel,Address)"
+                + " VALUES ('E18',1,'吴八',1,2,'5550107','矿区')");
+            EmployeeBaseInfo pEmp = new EmployeeBaseInfo("E18");
+            Assert.Equal(new[] { "吴八", "5550107", "矿区" }, new[] { pEmp.EmployeeName, pEmp.EmployeeTelephone, pEmp.EmpolyeeAddress });
+            Assert.Equal(2, pEmp.EmployeeEducation);
         }
 
         [Fact]
@@ -232,14 +237,23 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pNew.GroupName = "采掘组";
             pNew.GroupAdminID = "1001";
             pNew.GroupDescp = "采掘专业";
+            pNew.GroupIsUse = true;
+            pNew.GroupRemark = "新建";
+            UserGroupBase pTwin = new UserGroupBase();
             pNew.SaveObj();
+            Assert.Throws<Exception>(() => pTwin.SaveObj());
             UserGroupBase pGroup = new UserGroupBase(strID);
-            Assert.Equal(new[] { "采掘组", "1001", "采掘专业" }, new[] { pGroup.GroupName, pGroup.GroupAdminID, pGroup.GroupDescp });
+            Assert.Equal(new[] { "采掘组", "1001", "采掘专业", "新建" }, new[] { pGroup.GroupName, pGroup.GroupAdminID, pGroup.GroupDescp, pGroup.GroupRemark });
+            Assert.True(pGroup.GroupIsUse);
             Assert.Equal(DateTime.Today, pGroup.GroupRegisterDate);
             Assert.Equal((int.Parse(strID) + 1).ToString(), new UserGroupBase().GroupID);
             pGroup.GroupName = "采掘二组";
+            pGroup.GroupIsUse = false;
+            pGroup.GroupRemark = "停用";
             pGroup.SaveObj();
             Assert.Equal("采掘二组", new UserGroupBase(strID, false).GroupName);
+            Assert.False(new UserGroupBase(strID).GroupIsUse);
+            Assert.Equal("停用", new UserGroupBase(strID).GroupRemark);
             Assert.Equal("采掘二组", UserGroupBase.FunGetGroupCol()[strID].GroupName);
             pGroup.DeleteObj();
             Assert.Equal("", new UserGroupBase(strID).GroupName);
@@ -291,6 +305,9 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pNew.EmpolyeeHomeTel = "5550104";
             pNew.EmpolyeeAddress = "矿区宿舍";
             pNew.SaveObj();
+            EmployeeBaseInfo pTwin = new EmployeeBaseInfo("E17", true);
+            pTwin.EmployeeName = "重复";
+            Assert.Throws<Exception>(() => pTwin.SaveObj());
             EmployeeBaseInfo pEmp = new EmployeeBaseInfo("E17");
             Assert.Equal(new[] { "周七", "工程师", "0190", "5550103", "5550104", "矿区宿舍" },
                 new[] { pEmp.EmployeeName, pEmp.EmployeeTitle, pEmp.EmployeeDeptCode, pEmp.EmployeeTelephone, pEmp.EmpolyeeHomeTel, pEmp.EmpolyeeAddress });
@@ -300,6 +317,10 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pEmp.EmployeeTitle = "高级工程师";
             pEmp.SaveObj();
             Assert.Equal("高级工程师", new EmployeeBaseInfo("E17", false).EmployeeTitle);
+            pEmp.EmployeeTitle = null;
+            pEmp.EmployeeTelephone = "5550105";
+            pEmp.SaveObj();
+            Assert.Equal(new[] { "", "5550105" }, new[] { new EmployeeBaseInfo("E17").EmployeeTitle, new EmployeeBaseInfo("E17").EmployeeTelephone });
             Assert.Contains("E17", EmployeeBaseInfo.FunGetAllEmployeeCode());
             Assert.Equal("周七", EmployeeBaseInfo.FunGetAllEmplyeeInfo()["E17"].EmployeeName);
             pEmp.DeleteObj();
