@@ -618,8 +618,8 @@ namespace IXVOTEC.OIMS.MetadataLib
             {
                 Comm.CommandText = strSqlClause;
                 Conn.Open();
-                object oMaxCode = Comm.ExecuteScalar();
-                CountI = (oMaxCode == null || oMaxCode == DBNull.Value) ? 0 : Convert.ToInt32(oMaxCode.ToString().Substring(oMaxCode.ToString().Length - 2)) + 1;
+                string strMaxCode = Convert.ToString(Comm.ExecuteScalar());
+                CountI = strMaxCode == "" ? 0 : Convert.ToInt32(strMaxCode.Substring(strMaxCode.Length - 2)) + 1;
                 Conn.Close();
             }
             // The next code is one past the highest two-digit child number, zero-padded to two

@@ -252,8 +252,9 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pGroup.GroupRemark = "停用";
             pGroup.SaveObj();
             Assert.Equal("采掘二组", new UserGroupBase(strID, false).GroupName);
-            Assert.False(new UserGroupBase(strID).GroupIsUse);
-            Assert.Equal("停用", new UserGroupBase(strID).GroupRemark);
+            pGroup = new UserGroupBase(strID);
+            Assert.False(pGroup.GroupIsUse);
+            Assert.Equal("停用", pGroup.GroupRemark);
             Assert.Equal("采掘二组", UserGroupBase.FunGetGroupCol()[strID].GroupName);
             pGroup.DeleteObj();
             Assert.Equal("", new UserGroupBase(strID).GroupName);
@@ -320,7 +321,8 @@ namespace IXVOTEC.OIMS.MetadataLib.Tests
             pEmp.EmployeeTitle = null;
             pEmp.EmployeeTelephone = "5550105";
             pEmp.SaveObj();
-            Assert.Equal(new[] { "", "5550105" }, new[] { new EmployeeBaseInfo("E17").EmployeeTitle, new EmployeeBaseInfo("E17").EmployeeTelephone });
+            EmployeeBaseInfo pSaved = new EmployeeBaseInfo("E17");
+            Assert.Equal(new[] { "", "5550105" }, new[] { pSaved.EmployeeTitle, pSaved.EmployeeTelephone });
             Assert.Contains("E17", EmployeeBaseInfo.FunGetAllEmployeeCode());
             Assert.Equal("周七", EmployeeBaseInfo.FunGetAllEmplyeeInfo()["E17"].EmployeeName);
             pEmp.DeleteObj();
