@@ -157,8 +157,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 using (SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
                 {
                     SqlCommand oSqlCommand = conn.CreateCommand();
-                    string strStatis = "SELECT GetDate() ";
-                    oSqlCommand.CommandText = strStatis;
+                    oSqlCommand.CommandText = "SELECT GetDate() ";
                     conn.Open();
 
                     string strDate = oSqlCommand.ExecuteScalar().ToString();
@@ -238,12 +237,10 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                byte[] bObjBytes;
                 MemoryStream memInstance = new MemoryStream();
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Serialize(memInstance, ObjInstance);
-                bObjBytes = memInstance.ToArray();
-                return bObjBytes;
+                return memInstance.ToArray();
             }
             catch
             {
@@ -260,12 +257,10 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                object ObjInstance;
                 MemoryStream memInstance = new MemoryStream(ObjBytes);
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new AllowedTypeBinder();
-                ObjInstance = bf.Deserialize(memInstance);
-                return ObjInstance;
+                return bf.Deserialize(memInstance);
             }
             catch (Exception ex)
             {
@@ -367,8 +362,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                 pGraphics.FillRectangle(Brushes.White, oRectangle);  //创建的图的背景色为白色
 
                 //用矩形来控制不同图类型的图的压缩倍数
-                double HeihtCompressDbls = (double)pImg.Height / (double)Heiht;
-                double WidthCompressDbls = (double)pImg.Width / (double)Width;
+                double HeihtCompressDbls = (double)pImg.Height / Heiht;
+                double WidthCompressDbls = (double)pImg.Width / Width;
                 double KeysValue = 1;
                 if (HeihtCompressDbls < WidthCompressDbls)
                 {
@@ -467,7 +462,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>
         public static bool CheckRecordExists(EnumLayerName LayerName, string FieldName, int RecordID)
         {
-            string strSql = "SELECT " + QuoteSqlName(FieldName) + " FROM " + ZipClassName.GetLayerFullName((IXVOTEC.MSRP.ZipName.EnumLayerName)LayerName)
+            string strSql = "SELECT " + QuoteSqlName(FieldName) + " FROM " + ZipClassName.GetLayerFullName(LayerName)
                 + " WHERE " + QuoteSqlName(FieldName) + "=@RecordID";
             try
             {
@@ -498,7 +493,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <returns></returns>
         public static int GetMaxRecordID(EnumLayerName LayerName, string FieldName)
         {
-            string strSql = "SELECT MAX(" + QuoteSqlName(FieldName) + ")+1 From " + ZipClassName.GetLayerFullName((IXVOTEC.MSRP.ZipName.EnumLayerName)LayerName);
+            string strSql = "SELECT MAX(" + QuoteSqlName(FieldName) + ")+1 From " + ZipClassName.GetLayerFullName(LayerName);
             try
             {
                 using (SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
@@ -573,19 +568,19 @@ namespace IXVOTEC.OIMS.MetadataLib
             switch (pOper)
             {
                 case EnumOperation.DaYu:
-                    bCompFlag = (SrcValue > DecValue) ? true : false;
+                    bCompFlag = SrcValue > DecValue;
                     break;
                 case EnumOperation.DaDengYu:
-                    bCompFlag = (SrcValue >= DecValue) ? true : false;
+                    bCompFlag = SrcValue >= DecValue;
                     break;
                 case EnumOperation.XiaoYu:
-                    bCompFlag = (SrcValue < DecValue) ? true : false;
+                    bCompFlag = SrcValue < DecValue;
                     break;
                 case EnumOperation.XiaoDengYu:
-                    bCompFlag = (SrcValue <= DecValue) ? true : false;
+                    bCompFlag = SrcValue <= DecValue;
                     break;
                 case EnumOperation.DengYu:
-                    bCompFlag = (SrcValue == DecValue) ? true : false;
+                    bCompFlag = SrcValue == DecValue;
                     break;
                 default:
                     bCompFlag = false;
@@ -607,19 +602,19 @@ namespace IXVOTEC.OIMS.MetadataLib
             switch (CompSign)
             {
                 case ">=":
-                    bCompFlag = (SrcValue >= DecValue) ? true : false;
+                    bCompFlag = SrcValue >= DecValue;
                     break;
                 case ">":
-                    bCompFlag = (SrcValue > DecValue) ? true : false;
+                    bCompFlag = SrcValue > DecValue;
                     break;
                 case "<":
-                    bCompFlag = (SrcValue < DecValue) ? true : false;
+                    bCompFlag = SrcValue < DecValue;
                     break;
                 case "<=":
-                    bCompFlag = (SrcValue <= DecValue) ? true : false;
+                    bCompFlag = SrcValue <= DecValue;
                     break;
                 case "=":
-                    bCompFlag = (SrcValue == DecValue) ? true : false;
+                    bCompFlag = SrcValue == DecValue;
                     break;
                 default:
                     bCompFlag = false;

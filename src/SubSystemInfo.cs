@@ -26,12 +26,12 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                string strSql = MSRPBaseConfig.Instance.SdeDBConnInfo.InitialCatalog + "."
+                string strSqlTable = MSRPBaseConfig.Instance.SdeDBConnInfo.InitialCatalog + "."
                     + MSRPBaseConfig.Instance.SdeDBConnInfo.DBObjectOwner + ".SubSystemInfo";
                 using (SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString))
                 {
                     string strSqlText = "SELECT SubSystemName,SubSystemCaption,PowerControlModel,NeedFeatureLayer,NeedRasterLayer,"
-                        + "NeedLayerVisibleControl,IsUse,Remark FROM " + strSql + " WHERE SubSystemID=" + SubSystemID.ToString();
+                        + "NeedLayerVisibleControl,IsUse,Remark FROM " + strSqlTable + " WHERE SubSystemID=" + SubSystemID.ToString();
                     SqlCommand SqlCmd = new SqlCommand(strSqlText, conn);
                     conn.Open();
                     SqlDataReader SqlDR = SqlCmd.ExecuteReader();
@@ -43,7 +43,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                         m_PowerControlModel = (EnumSubSystemPowerControlModel)SqlDR.GetInt32(2);
                         m_NeedFeatureLayer = (SqlDR.IsDBNull(3) ? false : SqlDR.GetBoolean(3));  //是否获取要素类图层
                         m_NeedRasterLayer = (SqlDR.IsDBNull(4) ? false : SqlDR.GetBoolean(4));
-                        m_NeedLayerVisibleControl = (SqlDR.IsDBNull(5) ? false : SqlDR.GetBoolean(5)); ;  //是否需要图层显示控制
+                        m_NeedLayerVisibleControl = (SqlDR.IsDBNull(5) ? false : SqlDR.GetBoolean(5));  //是否需要图层显示控制
                         m_IsUse = SqlDR.GetBoolean(6);
                         m_Remark = (SqlDR.IsDBNull(7) ? "" : SqlDR.GetString(7));
                     }
