@@ -211,65 +211,51 @@ namespace IXVOTEC.OIMS.MetadataLib
         public bool FunIsKeyExist()
         {
             // A failure is thrown to the caller, so SaveObj neither inserts nor passes silently.
-            try
+            SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
+            SqlCommand Comm = Conn.CreateCommand();
+
+            string strSqlClause = "SELECT Count(*) AS A FROM "
+                    + ZipClassName.GetLayerFullName(EnumLayerName.CoalSeamInfo)
+                    + " WHERE CoalSeamCode=@CoalSeamCode";
+            Comm.Parameters.AddWithValue("@CoalSeamCode", m_CoalSeamCode ?? "");
+
+            int CountI = 0;
+            using (Conn)
             {
-                SqlConnection Conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
-                SqlCommand Comm = Conn.CreateCommand();
-
-                string strSqlClause = "SELECT Count(*) AS A FROM "
-                        + ZipClassName.GetLayerFullName(EnumLayerName.CoalSeamInfo)
-                        + " WHERE CoalSeamCode=@CoalSeamCode";
-                Comm.Parameters.AddWithValue("@CoalSeamCode", m_CoalSeamCode ?? "");
-
-                int CountI = 0;
-                using (Conn)
-                {
-                    Comm.CommandText = strSqlClause;
-                    Conn.Open();
-                    CountI = (int)Comm.ExecuteScalar();
-                    Conn.Close();
-                }
-                if (CountI > 0)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
+                Comm.CommandText = strSqlClause;
+                Conn.Open();
+                CountI = (int)Comm.ExecuteScalar();
+                Conn.Close();
             }
-            catch
+            if (CountI > 0)
             {
-                throw;
+                return true;
+            }
+            else
+            {
+                return false;
             }
         }
         #region IOMISDbDataObj 成员
 
         public void SaveObj()
         {
-            try
+            // Existing objects are updated directly. New objects are inserted only if the key
+            // is absent. Failures reach the caller.
+            if (m_isCreateNew==false)
             {
-                // Existing objects are updated directly. New objects are inserted only if the key
-                // is absent. Failures reach the caller.
-                if (m_isCreateNew==false)
-                {
-                    ModifyThisObj();
-                }
-                else
-                {
-                    // If the key already exists, nothing is written and m_isCreateNew stays true, so
-                    // the next save runs the check again instead of updating the row. If the check
-                    // or the insert fails, the flag stays true too.
-                    if (FunIsKeyExist() == false)
-                    {
-                        CreateNewObj();
-                        m_isCreateNew = false;
-                    }
-                }
+                ModifyThisObj();
             }
-            catch
+            else
             {
-                throw;
+                // If the key already exists, nothing is written and m_isCreateNew stays true, so
+                // the next save runs the check again instead of updating the row. If the check
+                // or the insert fails, the flag stays true too.
+                if (FunIsKeyExist() == false)
+                {
+                    CreateNewObj();
+                    m_isCreateNew = false;
+                }
             }
         }
 

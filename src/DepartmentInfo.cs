@@ -161,25 +161,18 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <param name="IsCreate"></param>
         public DepartmentInfo(string strDepartCode, bool IsCreate)
         {
-            try
+            // The code is stored before loading; a failed load is thrown to the caller.
+            m_DepartmentCode = strDepartCode;
+            m_isCreateNew = IsCreate;
+            // A new object skips the database entirely. Its child set stays empty until a
+            // later load.
+            if (!m_isCreateNew)
             {
-                // The code is stored before loading; a failed load is thrown to the caller.
-                m_DepartmentCode = strDepartCode;
-                m_isCreateNew = IsCreate;
-                // A new object skips the database entirely. Its child set stays empty until a
-                // later load.
-                if (!m_isCreateNew)
-                {
-                    // Base fields are read first, then the children. Each child is built through
-                    // the one-argument constructor, so the whole subtree below this code is loaded
-                    // recursively, one connection per department.
-                    this.FunGetDepartmentBaseInfo(m_DepartmentCode);
-                    m_ChildDepartmentCol = this.FunGetChildDepartment(m_DepartmentCode);
-                }
-            }
-            catch
-            {
-                throw;
+                // Base fields are read first, then the children. Each child is built through
+                // the one-argument constructor, so the whole subtree below this code is loaded
+                // recursively, one connection per department.
+                this.FunGetDepartmentBaseInfo(m_DepartmentCode);
+                m_ChildDepartmentCol = this.FunGetChildDepartment(m_DepartmentCode);
             }
         }
         /// <summary>
@@ -191,16 +184,9 @@ namespace IXVOTEC.OIMS.MetadataLib
             // Always loads from the database with m_isCreateNew left false, so SaveObj on this
             // object updates the row and never inserts it. An unknown code yields an object with
             // empty fields rather than an error; a failed load is thrown to the caller.
-            try
-            {
-                m_DepartmentCode = strDepartCode;
-                this.FunGetDepartmentBaseInfo(m_DepartmentCode);
-                m_ChildDepartmentCol = this.FunGetChildDepartment(m_DepartmentCode);
-            }
-            catch
-            {
-                throw;
-            }
+            m_DepartmentCode = strDepartCode;
+            this.FunGetDepartmentBaseInfo(m_DepartmentCode);
+            m_ChildDepartmentCol = this.FunGetChildDepartment(m_DepartmentCode);
         }
 
         /// <summary>
@@ -395,25 +381,17 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void SaveObj()
         {
-            // FunCreate and FunModify throw wrapped exceptions, and this catch passes them on to
-            // the caller.
-            try
+            // FunCreate and FunModify throw wrapped exceptions, which reach the caller.
+            if (m_isCreateNew)
             {
-                if (m_isCreateNew)
-                {
-                    // The flag is cleared only after a successful insert. If the insert fails, the
-                    // flag stays set and the next SaveObj tries the insert again.
-                    FunCreate();
-                    m_isCreateNew = false;
-                }
-                else
-                {
-                    FunModify();
-                }
+                // The flag is cleared only after a successful insert. If the insert fails, the
+                // flag stays set and the next SaveObj tries the insert again.
+                FunCreate();
+                m_isCreateNew = false;
             }
-            catch
+            else
             {
-                throw;
+                FunModify();
             }
         }
         /// <summary>

@@ -119,32 +119,25 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public bool FunIsKeyExist()
         {
-            try
+            SqlConnection PGDBConn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
+            SqlCommand Cmd = PGDBConn.CreateCommand();
+            string strSql = "SELECT Count(*) AS A FROM " + ZipClassName.GetLayerFullName(EnumLayerName.矿井信息表) + " WHERE MineCode=@MineCode";
+            int intCountNumber = 0;
+            using (PGDBConn)
             {
-                SqlConnection PGDBConn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
-                SqlCommand Cmd = PGDBConn.CreateCommand();
-                string strSql = "SELECT Count(*) AS A FROM " + ZipClassName.GetLayerFullName(EnumLayerName.矿井信息表) + " WHERE MineCode=@MineCode";
-                int intCountNumber = 0;
-                using (PGDBConn)
-                {
-                    Cmd.CommandText = strSql;
-                    Cmd.Parameters.AddWithValue("@MineCode", this.m_MineCode ?? "");
-                    PGDBConn.Open();
-                    intCountNumber = (int)Cmd.ExecuteScalar();
-                    PGDBConn.Close();
-                }
-                if (intCountNumber > 0)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
+                Cmd.CommandText = strSql;
+                Cmd.Parameters.AddWithValue("@MineCode", this.m_MineCode ?? "");
+                PGDBConn.Open();
+                intCountNumber = (int)Cmd.ExecuteScalar();
+                PGDBConn.Close();
             }
-            catch
+            if (intCountNumber > 0)
             {
-                throw;
+                return true;
+            }
+            else
+            {
+                return false;
             }
         }
         /// <summary>
@@ -152,24 +145,17 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void SaveObj()
         {
-            try
+            if (m_isCreateNew)
             {
-                if (m_isCreateNew)
+                if (!FunIsKeyExist())
                 {
-                    if (!FunIsKeyExist())
-                    {
-                        CreateNewObj();
-                        this.m_isCreateNew = false;
-                    }
-                }
-                else
-                {
-                    ModifyThisObj();
+                    CreateNewObj();
+                    this.m_isCreateNew = false;
                 }
             }
-            catch
+            else
             {
-                throw;
+                ModifyThisObj();
             }
         }
         #endregion
@@ -612,28 +598,21 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void SaveObj()
         {
-            try
+            if (m_isCreateNew)
             {
-                if (m_isCreateNew)
+                if (!FunIsKeyExist())
                 {
-                    if (!FunIsKeyExist())
-                    {
-                        CreateNewObj();
+                    CreateNewObj();
                     m_isCreateNew = false;
-                    }
-                    else
-                    {
-                        ModifyThisObj();
-                    }
                 }
                 else
                 {
                     ModifyThisObj();
                 }
             }
-            catch
+            else
             {
-                throw;
+                ModifyThisObj();
             }
         }
 

@@ -169,19 +169,11 @@ namespace IXVOTEC.OIMS.MetadataLib
         public UserGroupBase(string strGroupID, bool IsCreate)
         {
             // Failures while loading are thrown to the caller.
-            try
+            m_GroupID = strGroupID;
+            m_isCreateNew = IsCreate;
+            if (!m_isCreateNew)
             {
-
-                m_GroupID = strGroupID;
-                m_isCreateNew = IsCreate;
-                if (!m_isCreateNew)
-                {
-                    FunGetUserGroupBaseInfo(m_GroupID);
-                }
-            }
-            catch
-            {
-                throw;
+                FunGetUserGroupBaseInfo(m_GroupID);
             }
         }
 
@@ -432,25 +424,18 @@ namespace IXVOTEC.OIMS.MetadataLib
          */
         public void SaveObj()
         {
-            try
+            if (m_isCreateNew)
             {
-                if (m_isCreateNew)
-                {
-                    FunCreate();
-                    // Cleared only after a successful insert, so a later SaveObj updates the same
-                    // row and GroupID becomes fixed.
-                    m_isCreateNew = false;
-                }
-                else
-                {
-                    // The ID cannot change here because the setter ignores writes once the object
-                    // is not new.
-                    FunModify();
-                }
+                FunCreate();
+                // Cleared only after a successful insert, so a later SaveObj updates the same
+                // row and GroupID becomes fixed.
+                m_isCreateNew = false;
             }
-            catch
+            else
             {
-                throw;
+                // The ID cannot change here because the setter ignores writes once the object
+                // is not new.
+                FunModify();
             }
         }
         /// <summary>

@@ -267,23 +267,16 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void SaveObj()
         {
-            try
+            if (!m_IsCreateNew)
             {
-                if (!m_IsCreateNew)
-                {
-                    ModifyThisObj();
-                }
-                else
-                {
-                    CreateNewObj();
-                    // The flag flips only after a successful insert; a failure is thrown to the
-                    // caller and the next save tries the insert again.
-                    m_IsCreateNew = false;
-                }
+                ModifyThisObj();
             }
-            catch
+            else
             {
-                throw;
+                CreateNewObj();
+                // The flag flips only after a successful insert; a failure is thrown to the
+                // caller and the next save tries the insert again.
+                m_IsCreateNew = false;
             }
         }
         /// <summary>
@@ -648,39 +641,31 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// </summary>
         public void FunCreatePower()
         {
-            try
+            // The duplicate check runs on its own connection before the insert, so two callers
+            // at once can both pass it.
+            if (FunIsExistPower())
             {
-                // The duplicate check runs on its own connection before the insert, so two callers
-                // at once can both pass it.
-                if (FunIsExistPower())
-                {
-                    // This exception reaches the caller through the catch below.
-                    throw (new Exception("该组已经具有此权限"));
-                }
-                DateTime dtCur = OIMSAPI.FunGetServerCurrentDate();
-                SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
-                SqlCommand cmd = conn.CreateCommand();
-                // Type and public flag are written as integers built into the text; the other
-                // values go in as parameters.
-                string strCmd = ("INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerCustomName,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + ((int)(m_PowType)) + ",@MenuID,@CmdID,@LayerCustomName," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)");
-                using (conn)
-                {
-                    cmd.CommandText = strCmd;
-                    cmd.Parameters.AddWithValue("@GroupID", m_GroupID ?? "");
-                    cmd.Parameters.AddWithValue("@MenuID", m_MenuID ?? "");
-                    cmd.Parameters.AddWithValue("@CmdID", m_CmdID ?? "");
-                    cmd.Parameters.AddWithValue("@LayerCustomName", m_LayerCustomName ?? "");
-                    cmd.Parameters.AddWithValue("@RegisterID", m_RegisterID ?? "");
-                    cmd.Parameters.AddWithValue("@RegisterDate", dtCur);
-                    cmd.Parameters.AddWithValue("@Remark", m_Remark ?? "");
-                    conn.Open();
-                    cmd.ExecuteNonQuery();
-                    conn.Close();
-                }
+                throw new Exception("该组已经具有此权限");
             }
-            catch
+            DateTime dtCur = OIMSAPI.FunGetServerCurrentDate();
+            SqlConnection conn = new SqlConnection(MSRPBaseConfig.Instance.MSRPSdeDBConnString);
+            SqlCommand cmd = conn.CreateCommand();
+            // Type and public flag are written as integers built into the text; the other
+            // values go in as parameters.
+            string strCmd = ("INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerCustomName,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + ((int)(m_PowType)) + ",@MenuID,@CmdID,@LayerCustomName," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)");
+            using (conn)
             {
-                throw;
+                cmd.CommandText = strCmd;
+                cmd.Parameters.AddWithValue("@GroupID", m_GroupID ?? "");
+                cmd.Parameters.AddWithValue("@MenuID", m_MenuID ?? "");
+                cmd.Parameters.AddWithValue("@CmdID", m_CmdID ?? "");
+                cmd.Parameters.AddWithValue("@LayerCustomName", m_LayerCustomName ?? "");
+                cmd.Parameters.AddWithValue("@RegisterID", m_RegisterID ?? "");
+                cmd.Parameters.AddWithValue("@RegisterDate", dtCur);
+                cmd.Parameters.AddWithValue("@Remark", m_Remark ?? "");
+                conn.Open();
+                cmd.ExecuteNonQuery();
+                conn.Close();
             }
         }
         /// <summary>
