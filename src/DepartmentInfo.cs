@@ -260,8 +260,6 @@ namespace IXVOTEC.OIMS.MetadataLib
                 // "010201" but not "01020101", giving only the next level down.
                 string strSqlClause = "SELECT DeptCode FROM " + ZipClassName.GetLayerFullName(EnumLayerName.DepartmentInfo) + " WHERE DeptCode LIKE @ParentCode + '__'";
                 Comm.Parameters.AddWithValue("@ParentCode", strParentDepartmentCode ?? "");
-                string tmpDepartmentCode = "";
-
                 using (Conn)
                 {
                     Comm.CommandText = strSqlClause;
@@ -270,8 +268,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     while (sr.Read())
                     {
                         //赋值
-                        tmpDepartmentCode = sr["DeptCode"].ToString();
-                        ListDepartmentCode.Add(tmpDepartmentCode);
+                        ListDepartmentCode.Add(sr["DeptCode"].ToString());
                     }
                     // All codes are read and the connection is closed before any child is loaded.
                     // Each child opens its own connection, so no reader is left open while the
@@ -282,10 +279,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                 for (int i = 0; i < ListDepartmentCode.Count; i++)
                 {
                     string strCode = ListDepartmentCode[i];
-                    DepartmentInfo tmpDepartmentInfo = new DepartmentInfo(strCode);
                     // SortedList.Add throws on a duplicate key. That exception is thrown on to the
                     // caller.
-                    ListDepartInfos.Add(strCode, tmpDepartmentInfo);
+                    ListDepartInfos.Add(strCode, new DepartmentInfo(strCode));
                 }
                 return ListDepartInfos;
             }
@@ -515,7 +511,7 @@ namespace IXVOTEC.OIMS.MetadataLib
         /// <summary>
         /// 获取人数
         /// </summary>
-        private int FunGetMememberNum()
+        private int FunGetMemberNum()
         {
             try
             {
@@ -551,8 +547,6 @@ namespace IXVOTEC.OIMS.MetadataLib
                     + " WHERE DeptCode LIKE @GroupCode + '[0-9][0-9]' OR DeptCode LIKE @GroupCode + @MineCode + '[0-9][0-9]'";
                 Comm.Parameters.AddWithValue("@GroupCode", ZipClassName.GroupCode ?? "");
                 Comm.Parameters.AddWithValue("@MineCode", ZipClassName.MineCode ?? "");
-                string tmpDepartmentCode = "";
-
                 using (Conn)
                 {
                     Comm.CommandText = strSqlClause;
@@ -561,8 +555,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     while (sr.Read())
                     {
                         //赋值
-                        tmpDepartmentCode = sr["DeptCode"].ToString();
-                        ListDepartmentCode.Add(tmpDepartmentCode);
+                        ListDepartmentCode.Add(sr["DeptCode"].ToString());
                     }
                     Conn.Close();
                 }
@@ -589,23 +582,21 @@ namespace IXVOTEC.OIMS.MetadataLib
                     + " WHERE DeptCode LIKE @ParentCode + '[0-9][0-9]'";
             Comm.Parameters.AddWithValue("@ParentCode", strParentDeptCode ?? "");
 
-            int CountI = 0;
-            string strNewCode = "";
+            int nNextChildNum = 0;
 
             using (Conn)
             {
                 Comm.CommandText = strSqlClause;
                 Conn.Open();
                 string strMaxCode = Convert.ToString(Comm.ExecuteScalar());
-                CountI = strMaxCode == "" ? 0 : Convert.ToInt32(strMaxCode.Substring(strMaxCode.Length - 2)) + 1;
+                nNextChildNum = strMaxCode == "" ? 0 : Convert.ToInt32(strMaxCode.Substring(strMaxCode.Length - 2)) + 1;
                 Conn.Close();
             }
             // The next code is one past the highest two-digit child number, zero-padded to two
             // digits. For example, children 00 and 02 under "01" produce "0103", and no children
             // produce "0100". A number of 100 or more gives three digits, which no longer matches
             // the child pattern.
-            strNewCode = strParentDeptCode + CountI.ToString("00");
-            return strNewCode;
+            return strParentDeptCode + nNextChildNum.ToString("00");
         }
         /// <summary>
         /// 获取数据库中目前集团子部门内容
@@ -622,9 +613,8 @@ namespace IXVOTEC.OIMS.MetadataLib
                 for (int i = 0; i < ListDeparts.Count; i++)
                 {
                     string strCode = ListDeparts[i];
-                    DepartmentInfo tmpDepartmentInfo = new DepartmentInfo(strCode);
                     // A duplicate code makes Add throw, and the catch then returns an empty list.
-                    ListDepartInfos.Add(strCode, tmpDepartmentInfo);
+                    ListDepartInfos.Add(strCode, new DepartmentInfo(strCode));
                 }
                 return ListDepartInfos;
             }

@@ -733,11 +733,9 @@ namespace IXVOTEC.OIMS.MetadataLib
                     Cmd.CommandText = strSql;
                     DataConn.Open();
                     SqlDataReader dataReader = Cmd.ExecuteReader();
-                    string strLoginID;
                     while (dataReader.Read())
                     {
-                        strLoginID = dataReader["LoginID"].ToString();
-                        strUserLoginIDCol.Add(strLoginID);
+                        strUserLoginIDCol.Add(dataReader["LoginID"].ToString());
                     }
                     DataConn.Close();
                 }
@@ -756,12 +754,12 @@ namespace IXVOTEC.OIMS.MetadataLib
         {
             try
             {
-                SortedList<string, UserBaseInfo> strUserLoginIDCol = new SortedList<string, UserBaseInfo>(0);
+                SortedList<string, UserBaseInfo> UserInfoCol = new SortedList<string, UserBaseInfo>(0);
                 foreach (string strLoginID in FunGetAllUserLoginIDCol())
                 {
-                    strUserLoginIDCol.Add(strLoginID, new UserBaseInfo(strLoginID));
+                    UserInfoCol.Add(strLoginID, new UserBaseInfo(strLoginID));
                 }
-                return strUserLoginIDCol;
+                return UserInfoCol;
             }
             catch
             {

@@ -309,7 +309,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 using (_conn)
                 {
                     _conn.Open();
-                    _strSQL = _strSQL + "INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.UserGroups)
+                    _strSQL = "INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.UserGroups)
                         + " (GroupID,GroupName,GroupAdmin,RegistDate,Description,IsUse,Remark)"
                         + "VALUES(@GroupID,@GroupName,@GroupAdmin,@RegistDate,@Description,@IsUse,@Remark)";
                     _cmd.CommandText = _strSQL;
@@ -392,7 +392,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                     _conn.Open();
                     // RegistDate is not updated, so the original registration date is kept on
                     // edits.
-                    _strSQL = _strSQL + "UPDATE " + ZipClassName.GetLayerFullName(EnumLayerName.UserGroups);
+                    _strSQL = "UPDATE " + ZipClassName.GetLayerFullName(EnumLayerName.UserGroups);
                     _strSQL = _strSQL + " SET GroupName=@GroupName"
                         + ",GroupAdmin=@GroupAdmin"
                         + ",Description=@Description"
@@ -467,8 +467,7 @@ namespace IXVOTEC.OIMS.MetadataLib
                 for (int i = 0; i < _groupIDList.Count; i++)
                 {
                     String _strGroup= _groupIDList[i];
-                    UserGroupBase _Group = new UserGroupBase(_strGroup);
-                    _Groupcol.Add(_strGroup, _Group);
+                    _Groupcol.Add(_strGroup, new UserGroupBase(_strGroup));
                 }
                 return _Groupcol;
             }

@@ -652,7 +652,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             SqlCommand cmd = conn.CreateCommand();
             // Type and public flag are written as integers built into the text; the other
             // values go in as parameters.
-            string strCmd = ("INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerCustomName,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + ((int)(m_PowType)) + ",@MenuID,@CmdID,@LayerCustomName," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)");
+            string strCmd = "INSERT INTO " + ZipClassName.GetLayerFullName(EnumLayerName.MSRP_SMOC_UserPower) + "(GroupID,PowerType,MenuID,CmdID,LayerCustomName,LayerIsPublic,RegisterID,RegisterDate,Remark)" + "VALUES(@GroupID," + (int)m_PowType + ",@MenuID,@CmdID,@LayerCustomName," + Convert.ToInt32(m_LayerIsPublic) + ",@RegisterID,@RegisterDate,@Remark)";
             using (conn)
             {
                 cmd.CommandText = strCmd;
@@ -678,8 +678,7 @@ namespace IXVOTEC.OIMS.MetadataLib
             // "1Roads" and a private one "0Roads"; both can exist in the same group.
             if (m_PowType == enuPowerType.LayerPower)
             {
-                int nIsPublic = Convert.ToInt32(m_LayerIsPublic);
-                return nIsPublic.ToString() + m_LayerCustomName;
+                return Convert.ToInt32(m_LayerIsPublic) + m_LayerCustomName;
             }
             else if (m_PowType == enuPowerType.MenuPower)
             {
@@ -997,10 +996,10 @@ namespace IXVOTEC.OIMS.MetadataLib
                 using (conn)
                 {
                     conn.Open();
-                    SqlDataAdapter dortCmd = new SqlDataAdapter(strCmd, conn);
-                    dortCmd.SelectCommand.Parameters.AddWithValue("@GroupID", strGroupID ?? "");
+                    SqlDataAdapter dataAdapter = new SqlDataAdapter(strCmd, conn);
+                    dataAdapter.SelectCommand.Parameters.AddWithValue("@GroupID", strGroupID ?? "");
                     DataSet dtSet = new DataSet();
-                    dortCmd.Fill(dtSet, "PowerTable");
+                    dataAdapter.Fill(dtSet, "PowerTable");
                     DataTable dTable = dtSet.Tables["PowerTable"];
                     conn.Close();
                     return dTable;
@@ -1041,19 +1040,19 @@ namespace IXVOTEC.OIMS.MetadataLib
                     DataRow dr = drRes[i];
                     UserPowerBaseItemInfo upItem = new UserPowerBaseItemInfo();
                     upItem.PowerType = PowerType;
-                    if (dr["LayerCustomName"] != System.DBNull.Value)
+                    if (dr["LayerCustomName"] != DBNull.Value)
                     {
                         upItem.LayerCustomName = dr["LayerCustomName"].ToString();
                     }
-                    if (dr["LayerIsPublic"] != System.DBNull.Value)
+                    if (dr["LayerIsPublic"] != DBNull.Value)
                     {
                         upItem.LayerIsPublic = (bool)dr["LayerIsPublic"];
                     }
-                    if (dr["MenuID"] != System.DBNull.Value)
+                    if (dr["MenuID"] != DBNull.Value)
                     {
                         upItem.MenuID = dr["MenuID"].ToString();
                     }
-                    if (dr["CmdID"] != System.DBNull.Value)
+                    if (dr["CmdID"] != DBNull.Value)
                     {
                         upItem.ToolID = dr["CmdID"].ToString();
                     }
