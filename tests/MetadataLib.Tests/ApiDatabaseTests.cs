@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IXVOTEC.OIMS.MetadataLib.Tests
 {
-    /// <summary>J7 to J11: OIMSAPI's calls that read the database.</summary>
+    /// <summary>OIMSAPI's calls that read the database.</summary>
     public class ApiDatabaseTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace IXVOTEC.OIMS.MetadataLib.Tests
 {
-    /// <summary>J1 to J6: the helpers that need no database.</summary>
+    /// <summary>The helpers that need no database.</summary>
     public class HelperTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace IXVOTEC.OIMS.MetadataLib.Tests
 {
-    /// <summary>J18 to J20: group powers, the menu tree and the subsystems.</summary>
+    /// <summary>Group powers, the menu tree and the subsystems.</summary>
     public class PowerMenuSubSystemTests
     {
         private static UserPowerBaseItemInfo Power(string strGroupID, enuPowerType pType, string strKey, bool bPublic)

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace IXVOTEC.OIMS.MetadataLib.Tests
 {
-    /// <summary>J12 to J17: the records that the library creates, loads, changes and deletes.</summary>
+    /// <summary>The records that the library creates, loads, changes and deletes.</summary>
     public class RecordTests
     {
         [Fact]
